@@ -6,7 +6,15 @@
     <title>決定案補助參數</title>
     <link rel="stylesheet" href="../node_modules/@progress/kendo-theme-default/dist/all.css" />
     <script src="../node_modules/jquery/dist/jquery.min.js"></script>
-    <script src="../node_modules/kendo-ui-core/umd/kendo.ui.core.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.core.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.userevents.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.draganddrop.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.popup.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.html.base.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.html.icon.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.icons.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.html.button.min.js"></script>
+    <script src="../node_modules/kendo-ui-core/umd/kendo.window.min.js"></script>
     <script src="../Scripts/MyLibraryJs.js"></script>
 </head>
 <body>
