@@ -42,7 +42,9 @@ public sealed class ModuleFixture : IDisposable
                 if (client.GetAsync(new Uri(BaseUri, Pages + "Default.aspx?MenuID=M1")).Result.IsSuccessStatusCode)
                     break;
             }
-            catch (AggregateException) when (DateTime.UtcNow - started < TimeSpan.FromMinutes(3)) { }
+            catch (AggregateException) { }
+            if (DateTime.UtcNow - started > TimeSpan.FromMinutes(3))
+                throw new TimeoutException("The module did not start.");
         }
     }
 
