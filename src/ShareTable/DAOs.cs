@@ -27,7 +27,10 @@ namespace ShareTable.DAO
 {
     using ShareTable.DAO.ViewModels;
 
-    public class sysMenuBaseDAO : BaseDAO
+    /// <summary>
+    /// 選單權限；查詢經由 SysDataDT，本身不開連線
+    /// </summary>
+    public class sysMenuBaseDAO : IDisposable
     {
         /// <summary>
         /// 使用者有此選單權限時回傳選單的模式(mnuMode 中 mod= 的值)，否則為空字串
@@ -38,6 +41,8 @@ namespace ShareTable.DAO
             var part = mode.Split('&').FirstOrDefault(x => x.StartsWith("mod="));
             return part == null ? "" : part.Substring(4);
         }
+
+        public void Dispose() { }
     }
 
     public class codDepartDAO : BaseDAO
