@@ -166,8 +166,8 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
             SearchValue = shareFunction01.DataFunc.GetSearchData(pnlSearch, DefYear.ToString());
             using (var viewDT = new ShareTable.DAO.tsbficSubisdyParaDAO())
             {
-                // These status codes are passed straight to the query as its filter list.
-                String[] a031010101_1 = new String[]{"0102", "03","04","05","09"};
+                // These outlay sub-category prefixes are passed straight to the query as its filter list.
+                String[] a031010101_1 = new String[]{"01", "02", "03","04","05","09"};
                 _tmpView = viewDT.GetListExcSubsidyOutlay(this.SearchValue, a031010101_1,
                              this.PageBar.PageIndex, this.PageBar.PageSize,
                              ref count);

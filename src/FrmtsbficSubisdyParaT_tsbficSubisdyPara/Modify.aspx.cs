@@ -205,7 +205,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
         /// </summary>
         private void SetControlsEnable()
         {
-             if (Request.QueryString["Mod"] != "2")
+             if (Mod != "2")
                 MyLibrary.WebControlExt.SetControlsEnable(FormView1, "chktsbPassFlag", false);
 
             txtContractMoney.Enabled = false;
@@ -387,7 +387,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                             return;
                         }
 
-                        if (DBConver.ToDate(txtCloseDate.Text) < DBConver.ToDate(txtContractBDate.Text).Value)
+                        if (DBConver.ToDate(txtCloseDate.Text) < DBConver.ToDate(txtContractBDate.Text))
                         {
                             JavaScriptExt.Alert("『結案日期』需大於『計畫執行期間(起日)』。");
                             return;
@@ -520,7 +520,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                     }
                     #endregion
 
-                    if (FormStatus == PageFormStatus.編輯) //修改
+                    if (FormStatus == PageFormStatus.編輯 || FormStatus == PageFormStatus.新增) //修改、新增
                     {
                         var tmpView = (DBModel.tsbficSubisdyPara)this.ViewState["tsbView"];
                         DataEdit(tmpView); //修改                        

@@ -46,8 +46,8 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                     {
                         string[] sysMnuMode = dt["mnuMode"].ToString().Split('&');
                         // Takes the first "&"-separated part containing "mod"; if there is none,
-                        // [0] throws.
-                        string modValue1 = (from x in sysMnuMode where x.Contains("mod") select x).ToList()[0];
+                        // it is empty and the mode stays unset.
+                        string modValue1 = (from x in sysMnuMode where x.Contains("mod") select x).FirstOrDefault() + "";
                         if (modValue1.Length > 0)
                             base.Mod = modValue1.Split('=')[1].ToString();
                     }
@@ -129,12 +129,12 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
                 foreach (System.Data.DataRow dr in objDT.Rows)
                 {
+                    memoDic.Clear();
                     set(ShareFunc.DBConvert.ToConvert<string>(dr["是否納入受補助單位預算選否之備註"], ""));
                     set(ShareFunc.DBConvert.ToConvert<string>(dr["備註"], ""));
                     set(ShareFunc.DBConvert.ToConvert<string>(dr["計畫未完成原因"], ""));
 
-                    // memoDic is not cleared between rows, so each row's remark also holds the
-                    // codes from earlier rows.
+                    // memoDic is cleared for each row, so each row's remark holds its own codes only.
                     daoMemo.FillDicMemo(Keys.tsbYear, 2, memoDic);
                     // Each code is shown as "code：text", or just the code when no text was found
                     // for it.

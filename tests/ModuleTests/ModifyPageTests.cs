@@ -1,4 +1,5 @@
 using System.Text.Json;
+using AngleSharp.Html.Dom;
 using Xunit;
 
 namespace ModuleTests;
@@ -72,6 +73,39 @@ public class ModifyPageTests(ModuleFixture module)
 
         browser = await Open("115_6_1_1_1_1");
         Assert.Null(browser.Checked("rdbSubisdySelectMode"));
+    }
+
+    [Fact]
+    public async Task SaveInAddStatusWritesTheParameters()
+    {
+        var browser = await Open("115_4_1_1_2_1", "新增");
+        await browser.Post("btnSave", ValidForm);
+        Assert.Contains("資料更新成功！", browser.Html);
+
+        browser = await Open("115_4_1_1_2_1");
+        Assert.Equal("115/02/01", browser.Value("txtContractBDate"));
+    }
+
+    [Fact]
+    public async Task PlanUnder04ClosesWithoutContractDates()
+    {
+        var browser = await Open("115_3_1_1_1_1");
+        await browser.Post("btnSave", ValidForm.Concat(new[] { ("txtContractDate", ""), ("txtContractBDate", ""), ("txtContractEDate", ""), ("rdbisBgt", "2") }).ToArray());
+        Assert.Contains("資料更新成功！", browser.Html);
+
+        browser = await Open("115_3_1_1_1_1");
+        Assert.Equal("115/12/01", browser.Value("txtCloseDate"));
+    }
+
+    [Fact]
+    public async Task PassFlagIsEditableOnlyUnderAMenuOfMode2()
+    {
+        // Menu M1 is of mode 1, whatever Mod the address carries.
+        var browser = await Open("115_5_1_1_1_2");
+        Assert.True(((IHtmlInputElement)browser.Page.GetElementById("FormView1_chktsbPassFlag")).IsDisabled);
+
+        await browser.Get("Modify.aspx?" + Query("115_5_1_1_1_2", "編輯").Replace("MenuID=M1", "MenuID=M2"));
+        Assert.False(((IHtmlInputElement)browser.Page.GetElementById("FormView1_chktsbPassFlag")).IsDisabled);
     }
 
     [Theory]
