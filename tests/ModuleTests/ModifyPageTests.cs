@@ -75,25 +75,17 @@ public class ModifyPageTests(ModuleFixture module)
         Assert.Null(browser.Checked("rdbSubisdySelectMode"));
     }
 
-    [Fact]
-    public async Task SaveInAddStatusWritesTheParameters()
+    [Theory]
+    [InlineData("115_4_1_1_2_1", "新增", "1", "115/02/01")] // add status
+    [InlineData("115_3_1_1_1_1", "編輯", "2", "")] // a plan under 04 closes with no contract dates
+    public async Task SaveWritesTheParameters(string tooltip, string formStatus, string isBgt, string contractDates)
     {
-        var browser = await Open("115_4_1_1_2_1", "新增");
-        await browser.Post("btnSave", ValidForm);
+        var browser = await Open(tooltip, formStatus);
+        await browser.Post("btnSave", ValidForm.Concat(new[] { ("txtContractDate", contractDates), ("txtContractBDate", contractDates),
+            ("txtContractEDate", contractDates), ("rdbisBgt", isBgt) }).ToArray());
         Assert.Contains("資料更新成功！", browser.Html);
 
-        browser = await Open("115_4_1_1_2_1");
-        Assert.Equal("115/02/01", browser.Value("txtContractBDate"));
-    }
-
-    [Fact]
-    public async Task PlanUnder04ClosesWithoutContractDates()
-    {
-        var browser = await Open("115_3_1_1_1_1");
-        await browser.Post("btnSave", ValidForm.Concat(new[] { ("txtContractDate", ""), ("txtContractBDate", ""), ("txtContractEDate", ""), ("rdbisBgt", "2") }).ToArray());
-        Assert.Contains("資料更新成功！", browser.Html);
-
-        browser = await Open("115_3_1_1_1_1");
+        browser = await Open(tooltip);
         Assert.Equal("115/12/01", browser.Value("txtCloseDate"));
     }
 
