@@ -34,13 +34,13 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            String strTest = Request.QueryString["MenuID"];
-            short _int_V_UserSysNo = DBConver.ToShort(Session["default_UserSysNo"]);
+            String menuID = Request.QueryString["MenuID"];
+            short userSysNo = DBConver.ToShort(Session["default_UserSysNo"]);
             using (var SysMenuDT = new ShareTable.DAO.sysMenuBaseDAO())
             {
                 // An empty mode means the menu is not granted to this user, and the page stops
                 // before anything else loads.
-                Mod = SysMenuDT.checkMenu(strTest, _int_V_UserSysNo);
+                Mod = SysMenuDT.checkMenu(menuID, userSysNo);
             }
             if (string.IsNullOrWhiteSpace(Mod))
             {
@@ -48,7 +48,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                 Response.End();
             }
 
-            hdfMenuID.Value = strTest;
+            hdfMenuID.Value = menuID;
 
             if (this.PageSetting == null)
             {
@@ -71,17 +71,16 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
             {
                 ddltsbPlanCode.Items.Clear();
                 ddltsbPlanCode.Enabled = true;
-                List<ShareTable.DAO.codPlanCodeDAO.codPlanCodeView> ListReceiptSetSeq;
+                List<ShareTable.DAO.codPlanCodeDAO.codPlanCodeView> planCodes;
                 using (var codPlanCodeDT = new ShareTable.DAO.codPlanCodeDAO())
                 {
-                    ListReceiptSetSeq = codPlanCodeDT.getList(Convert.ToInt16(Session["default_Year"]));
+                    planCodes = codPlanCodeDT.getList(Convert.ToInt16(Session["default_Year"]));
                 }
                 // The first, empty-valued entry stands for "no plan filter".
                 ddltsbPlanCode.Items.Add(new ListItem("..........................", ""));
-                foreach (var item in ListReceiptSetSeq)
+                foreach (var item in planCodes)
                 {
                     ListItem li = new ListItem(item.plnPlanName, item.plnPlanCode);
-                    string[] temp = li.Text.Split(',');
                     if (item.plnLevelEnd != 99)
                     {
                         // Only plans whose plnLevelEnd is 99 keep their code as a value; every
@@ -167,8 +166,8 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
             using (var viewDT = new ShareTable.DAO.tsbficSubisdyParaDAO())
             {
                 // These outlay sub-category prefixes are passed straight to the query as its filter list.
-                String[] a031010101_1 = new String[]{"01", "02", "03","04","05","09"};
-                _tmpView = viewDT.GetListExcSubsidyOutlay(this.SearchValue, a031010101_1,
+                String[] subCatCodePrefixes = new String[]{"01", "02", "03","04","05","09"};
+                _tmpView = viewDT.GetListExcSubsidyOutlay(this.SearchValue, subCatCodePrefixes,
                              this.PageBar.PageIndex, this.PageBar.PageSize,
                              ref count);
                 // The count comes back through ref so the pager knows the full total while only
@@ -192,7 +191,6 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            GridView gv = (GridView)sender;
             var item = e.Row.DataItem as ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView;
 
             // Rows are only decorated when the page actually returned data.
@@ -202,7 +200,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                 if ((e.Row.RowState & DataControlRowState.Selected) == DataControlRowState.Selected) { e.Row.SetControlValue("hlkSelect", "V"); }
 
                 string strRawUrl = Server.HtmlDecode(Server.UrlDecode(Request.RawUrl));
-                string strSelectedIndex = "";
+                string strSelectUrl = "";
                 HyperLink hl = e.Row.FindControl("hlkSelect") as HyperLink;
                 if (hl != null)
                 {
@@ -213,29 +211,29 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                     {
                         // "&WIN=0" is dropped so a selection link does not carry that parameter
                         // again.
-                        strSelectedIndex = regexSelectedIndex.Replace(strRawUrl.Replace("&WIN=0", ""), "selectedIndex=" + e.Row.RowIndex);
+                        strSelectUrl = regexSelectedIndex.Replace(strRawUrl.Replace("&WIN=0", ""), "selectedIndex=" + e.Row.RowIndex);
                     }
                     else
                     {
                         string beforeQueryString = strRawUrl.Replace("&WIN=0", "");
-                        string planatoin = strRawUrl.IndexOf("?") > -1 ? "&" : "?";
+                        string separator = strRawUrl.IndexOf("?") > -1 ? "&" : "?";
                         string afterQueryString = string.Format("selectedIndex={0}", e.Row.RowIndex);
 
                         //會跑到WIN=0的網址是因為沒有WIN的參數
-                        strSelectedIndex = beforeQueryString + planatoin + afterQueryString;
+                        strSelectUrl = beforeQueryString + separator + afterQueryString;
                     }
                     // On the first page any pageIndex in the link is set back to 0 so that
                     // selecting a row keeps the first page.
                     if (this.PageBar.PageIndex == 0)
                     {
                         var regexPageIndex = new System.Text.RegularExpressions.Regex("pageIndex=.+?");
-                        if (regexPageIndex.IsMatch(strSelectedIndex))
+                        if (regexPageIndex.IsMatch(strSelectUrl))
                         {
-                            strSelectedIndex = regexPageIndex.Replace(strSelectedIndex, "pageIndex=" + "0");
+                            strSelectUrl = regexPageIndex.Replace(strSelectUrl, "pageIndex=0");
                         }
                     }
 
-                    hl.NavigateUrl = Server.HtmlEncode(strSelectedIndex);
+                    hl.NavigateUrl = Server.HtmlEncode(strSelectUrl);
                 }
                 // hl is used here without the null check above, so every data row must contain
                 // hlkSelect.
@@ -245,8 +243,8 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                 }
                 // The tooltip carries the full decision key plus the mode, joined with
                 // underscores, e.g. year_apply_seq_decide_seq_mod.
-                var provideUpKeys = String.Format("{0}_{1}_{2}_{3}_{4}_{5}", item.tsbYear, item.tsbApplyNo, item.tsbApplySeq, item.tsbDecideNo, item.tsbDecideSeq, Mod);
-                e.Row.SetControlToolTip(provideUpKeys.ToString());
+                var rowKeys = String.Format("{0}_{1}_{2}_{3}_{4}_{5}", item.tsbYear, item.tsbApplyNo, item.tsbApplySeq, item.tsbDecideNo, item.tsbDecideSeq, Mod);
+                e.Row.SetControlToolTip(rowKeys);
             }
 
         }
