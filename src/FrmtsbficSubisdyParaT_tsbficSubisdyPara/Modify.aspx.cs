@@ -92,13 +92,13 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            var qModel = this.Request.QueryString["MenuID"];
+            var menuID = this.Request.QueryString["MenuID"];
 
-            var sysNo = DBConver.ToShort(Session["default_UserSysNo"]);
+            var userSysNo = DBConver.ToShort(Session["default_UserSysNo"]);
 
             using (var dao = new sysMenuBaseDAO())
             {
-                Mod = dao.checkMenu(qModel, sysNo);
+                Mod = dao.checkMenu(menuID, userSysNo);
             }
 
             if (string.IsNullOrWhiteSpace(this.Mod))
@@ -132,9 +132,9 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                 {
                     using (var dao = BaseDAO.CreateDao())
                     {
-                        this.ViewState["tsbView"] = new tsbficSubisdyParaDAO(dao).getData(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, (int)Keys.tsbDecideSeq);
-                        this.ViewState["tsbSourceView"] = new tsbficSubisdyParaDAO(dao).getView(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, (int)Keys.tsbDecideSeq);
-                        this.ViewState["tsbSourceData"] = new tsbDecideDtlDAO(dao).getData((int)Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, (int)Keys.tsbDecideSeq);
+                        this.ViewState["tsbView"] = new tsbficSubisdyParaDAO(dao).getData(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, Keys.tsbDecideSeq);
+                        this.ViewState["tsbSourceView"] = new tsbficSubisdyParaDAO(dao).getView(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, Keys.tsbDecideSeq);
+                        this.ViewState["tsbSourceData"] = new tsbDecideDtlDAO(dao).getData(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, Keys.tsbDecideSeq);
                     }
 
                     var tmp = (tsbficSubisdyParaDAO.tsbficSubisdyParaView)this.ViewState["tsbSourceView"];
@@ -163,7 +163,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                         rdbisBenefitFlag.SelectedValue = tmpView.isBenefitFlag;
                         rdbisReachBenefit.SelectedValue = tmpView.isReachBenefit;
                         rdbExpenseDocKind.SelectedValue = tmpView.ExpenseDocKind;
-                        chkisBgtProved.Checked = (tmpView.isBgtProved == "0") ? false : true;
+                        chkisBgtProved.Checked = tmpView.isBgtProved != "0";
                         rdbExpenseDocCancelMode.SelectedValue = tmpView.ExpenseDocCancelMode;
                         // 計畫執行情形
                         rdbisClose.SelectedValue = tmpView.isClose;
@@ -180,7 +180,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                         }
                         txtunfinishCause.Text = tmpView.unfinishCause;
                         //受補(捐)助單位填報
-                        ((System.Web.UI.WebControls.CheckBox)(FormView1.FindControl("chktsbPassFlag"))).Checked = (tmpView.tsbPassFlag == "1") ? true : false; //已填寫(送出)
+                        ((System.Web.UI.WebControls.CheckBox)(FormView1.FindControl("chktsbPassFlag"))).Checked = tmpView.tsbPassFlag == "1"; //已填寫(送出)
                         txtExcuteEffects.Text = tmpView.ExcuteEffects;
                         rdbisThreeYSamePlan.SelectedValue = tmpView.isThreeYSamePlan;
                         txtContinuteCause.Text = tmpView.ContinuteCause;
@@ -271,7 +271,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                     List<codSubsidyOutlayDAO.codSubsidyOutlayView> ShowCodes = null;
                     using (var dao = new codSubsidyOutlayDAO())
                     {
-                        ALLCodes = dao.get_List((int)base.DefYear).ToList();
+                        ALLCodes = dao.get_List(base.DefYear).ToList();
                         ShowCodes = ALLCodes.Where(x => x.SubCatCode.StartsWith("01") || x.SubCatCode.StartsWith("02")).ToList();
                     }
                     #endregion
@@ -337,7 +337,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                     {
                         return;
                     }
-                    if (rdbisAssess.SelectedValue.ToString() == "1" && txtisAssessMode.Text.Equals(""))
+                    if (rdbisAssess.SelectedValue == "1" && txtisAssessMode.Text.Equals(""))
                     {
                         JavaScriptExt.Alert("【是否明定成果考核方式並確實執行】欄位勾選為『是』時，【成果考核方式及標準】欄位不可為空值。");
                         return;
@@ -528,14 +528,14 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
                     scope.Complete();
 
-                    var jsonScript = @"
+                    var script = @"
 setTimeout(function(){
     alert('資料更新成功！');
     parent.location.href = parent.location.href+'&WIN=0';
     parent.MyLibraryJs.JqPluginExt.fnKendoWindowClose();
 }, 50);
 ";   
-                    JavaScriptExt.RegisterStartupJS("save", jsonScript);
+                    JavaScriptExt.RegisterStartupJS("save", script);
                 }
                 catch (Exception ex)
                 {
@@ -565,13 +565,11 @@ setTimeout(function(){
                 DBModel.tsbficSubisdyPara tsbView = null;
 
                 if (tmpView != null)
-                    tsbView = dao.getData(tmpView.tsbYear, tmpView.tsbApplyNo, tmpView.tsbApplySeq, tmpView.tsbDecideNo, (int)tmpView.tsbDecideSeq);
+                    tsbView = dao.getData(tmpView.tsbYear, tmpView.tsbApplyNo, tmpView.tsbApplySeq, tmpView.tsbDecideNo, tmpView.tsbDecideSeq);
 
                 if (tsbView == null)
                 {
                     tsbView = new DBModel.tsbficSubisdyPara();
-
-                    tsbficSubisdyParaDAO.tsbficSubisdyParaView tmpSourceView = (tsbficSubisdyParaDAO.tsbficSubisdyParaView)this.ViewState["tsbSourceView"];
 
                     tsbView.tsbYear = tmpData.tsbYear;
                     tsbView.tsbApplyNo = tmpData.tsbApplyNo;
@@ -738,7 +736,7 @@ setTimeout(function(){
                 {
                     using (var dao = new tsbficSubisdyParaDAO())
                     {
-                        var tsbView = dao.getData(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, (int)Keys.tsbDecideSeq);
+                        var tsbView = dao.getData(Keys.tsbYear, Keys.tsbApplyNo, Keys.tsbApplySeq, Keys.tsbDecideNo, Keys.tsbDecideSeq);
 
                         dao.Del(tsbView);
 
@@ -747,14 +745,14 @@ setTimeout(function(){
 
                     scope.Complete();
 
-                    var jsonScript = @"
+                    var script = @"
 setTimeout(function(){
     alert('資料刪除成功！');
     parent.location.href = parent.location.href+'&WIN=0';
     parent.MyLibraryJs.JqPluginExt.fnKendoWindowClose();
 }, 50);
 ";
-                    JavaScriptExt.RegisterStartupJS("delete", jsonScript);
+                    JavaScriptExt.RegisterStartupJS("delete", script);
 
                 }
                 catch (Exception ex)
