@@ -63,7 +63,7 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                 Label lbl = (Label)row.FindControl("lbltsbAliasNo");
                 // Every row must have the chkNo and lbltsbAliasNo controls, or the cast or the
                 // Text read throws.
-                if(chb.Checked==true)
+                if (chb.Checked)
                     s = s + lbl.Text + ","; 
             }
 

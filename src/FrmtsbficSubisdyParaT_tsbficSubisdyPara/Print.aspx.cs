@@ -47,9 +47,9 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
                         string[] sysMnuMode = dt["mnuMode"].ToString().Split('&');
                         // Takes the first "&"-separated part containing "mod"; if there is none,
                         // it is empty and the mode stays unset.
-                        string modValue1 = (from x in sysMnuMode where x.Contains("mod") select x).FirstOrDefault() + "";
-                        if (modValue1.Length > 0)
-                            base.Mod = modValue1.Split('=')[1].ToString();
+                        string modPart = (from x in sysMnuMode where x.Contains("mod") select x).FirstOrDefault() + "";
+                        if (modPart.Length > 0)
+                            base.Mod = modPart.Split('=')[1];
                     }
                 }
                 else
@@ -61,13 +61,13 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
             // Keys is always non-null after this, so btnExport can read its fields even on a
             // postback without a Keys parameter.
-            Keys = this.Keys != default(ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView) ? this.Keys : new ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView();
+            Keys = this.Keys != null ? this.Keys : new ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView();
             if (!IsPostBack)
             {
                 // On first load the selected decision comes in serialized in the query string.
-                string Keys = this.QueryString.GetValue("Keys", true);
-                if (!string.IsNullOrEmpty(Keys))
-                    this.Keys = Keys.GetDeserializeData<ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView>();
+                string keyValue = this.QueryString.GetValue("Keys", true);
+                if (!string.IsNullOrEmpty(keyValue))
+                    this.Keys = keyValue.GetDeserializeData<ShareTable.DAO.tsbficSubisdyParaDAO.tsbficSubisdyParaView>();
             }
 
             if (PageSetting == null)
@@ -102,10 +102,8 @@ namespace tsbficSubisdyParaT.Web.FrmtsbficSubisdyParaT_tsbficSubisdyPara
 
         private System.Data.DataTable GetReport_Data(int tsbYear, int tsbApplyNo, int tsbApplySeq, int tsbDecideNo, int tsbDecideSeq)
         {
-            System.Data.DataTable RtnDT;
             DB.tsbReports.DAT.tsbReportPara02 objReport = new DB.tsbReports.DAT.tsbReportPara02();
-            RtnDT = objReport.SelectData(tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq);
-            return RtnDT;
+            return objReport.SelectData(tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq);
         }
 
         private void setMemo(System.Data.DataTable objDT)
